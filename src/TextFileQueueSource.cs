@@ -81,7 +81,7 @@ namespace Talnonex.AccuMark.Batch
         /// <returns>The native batch job record read from a queue record</returns>
         private BatchJob ReadJob(BinaryReader reader)
         {
-            // Each record is 4 + 431 characters + 4 bytes. ReadChars uses the reader's UTF-8
+            // Each record is 4 + 512 characters + 4 bytes. ReadChars uses the reader's UTF-8
             // default, so non-ASCII bytes can consume more than one byte per character.
             QueueRecord record;
 
@@ -214,32 +214,33 @@ namespace Talnonex.AccuMark.Batch
             writer.Write(toWrite, 0, 9);
             writer.Write(toWrite, 0, 9);
             writer.Write(toWrite, 0, 9);
-            // BinaryWriter.Write(string) adds a length prefix byte, so each string field takes one
-            // byte more than its padding allows for.
-            writer.Write(job.BatchTable);
-            writer.Write(toWrite, 0, 256 - job.BatchTable.Length);
-            writer.Write(job.Order);
-            writer.Write(toWrite, 0, 21 - job.Order.Length);
-            writer.Write(job.Marker);
-            writer.Write(toWrite, 0, 21 - job.Marker.Length);
-            writer.Write("  ");  // state
-            writer.Write("    "); // approve
-            writer.Write(GetMethodString(job.Method));
-            writer.Write(GetYesNoString(job.Plot));
-            writer.Write(GetYesNoString(job.Cut));
-            writer.Write(job.Priority.ToString());
-            writer.Write(toWrite, 0, 3 - job.Priority.ToString().Length);
-            writer.Write(job.Number.ToString());
-            writer.Write(toWrite, 0, 9 - job.Number.ToString().Length);
+            WriteField(writer, job.BatchTable, 256);
+            WriteField(writer, job.Order, 21);
+            WriteField(writer, job.Marker, 21);
+            writer.Write(toWrite, 0, 2);  // state
+            writer.Write(toWrite, 0, 4); // approve
+            WriteField(writer, GetMethodString(job.Method), 5);
+            WriteField(writer, GetYesNoString(job.Plot), 4);
+            WriteField(writer, GetYesNoString(job.Cut), 4);
+            WriteField(writer, job.Priority.ToString(), 3);
+            WriteField(writer, job.Number.ToString(), 9);
             writer.Write(toWrite, 0, 21);
             writer.Write(toWrite, 0, 21);
-            writer.Write(job.Cutfile);
-            writer.Write(toWrite, 0, 27 - job.Cutfile.Length);
-            // Queued and the other unmapped statuses throw ArgumentException, and Write swallows
-            // it, leaving a partly written file.
-            writer.Write(GetStatusString(job.Status));
+            WriteField(writer, job.Cutfile, 27);
+            WriteField(writer, GetStatusString(job.Status), 16);
             writer.Write(toWrite, 0, 71);
             writer.Write(0);
+        }
+
+        /// <summary>
+        /// Write a text field as plain characters, blank-padded or cut to its width
+        /// </summary>
+        /// <param name="writer">A binary writer that is open at the position of the field</param>
+        /// <param name="text">The text to write; null is written blank</param>
+        /// <param name="width">The width of the field in characters</param>
+        private void WriteField(BinaryWriter writer, string text, int width)
+        {
+            writer.Write((text ?? "").PadRight(width).Substring(0, width).ToCharArray());
         }
 
         /// <summary>
@@ -279,7 +280,8 @@ namespace Talnonex.AccuMark.Batch
                     return "MARKER PENDING";
             }
 
-            throw new ArgumentException();
+            // The other statuses have no DOS text; a blank field reads back as Queued.
+            return "";
         }
 
         /// <summary>
