@@ -582,7 +582,7 @@ namespace Talnonex.AccuMark.Batch
                         table.TableVersion > 0 && contents.Length >= 1745)
                     {
                         // The AccuNest block fills 722 to 1745; Write puts no separator between it
-                        // and the next block, so the AccuMark block starts at 1746 on write.
+                        // and the AccuMark block, which starts at 1746.
                         value = Encoding.Default.GetString(fileData, 722, 1024);
                         value = value.TrimEnd();
                         table.AccuNestParams = value;
@@ -590,7 +590,7 @@ namespace Talnonex.AccuMark.Batch
 
                     if (contents.Length >= 1745)
                     {
-                        value = Encoding.Default.GetString(fileData, 1745, 1024);
+                        value = Encoding.Default.GetString(fileData, 1746, 1024);
                         value = value.TrimEnd();
                         table.AccuMarkParams = value;
                     }
@@ -1020,7 +1020,18 @@ namespace Talnonex.AccuMark.Batch
         /// <returns>The list of batch table names</returns>
         public StringCollection GetList()
         {
-            throw new Exception("The method or operation is not implemented.");
+            // Tables are the .bpm files in the current folder that Read finds by their bare name.
+            StringCollection names = new StringCollection();
+            foreach (string file in Directory.GetFiles(".", "*.bpm"))
+            {
+                string name = Path.GetFileNameWithoutExtension(file);
+                if (File.Exists(name.ToLower().Trim() + ".bpm"))
+                {
+                    names.Add(name);
+                }
+            }
+
+            return names;
         }
 
         #endregion
