@@ -260,6 +260,8 @@ namespace Talnonex.AccuMark.Batch
                     return "LAY ";
                 case MarkerMethod.None:
                     return "NONE";
+                case MarkerMethod.Anst:
+                    return "ANST";
             }
 
             throw new ArgumentException();

@@ -79,7 +79,7 @@ namespace Talnonex.AccuMark.Batch.Tests
          source.EndWatching();
          queue.AddJob(new BatchJob
          {
-            BatchTable = "shirts", Marker = "SHIRT-M", Method = MarkerMethod.Med, Plot = true,
+            BatchTable = "shirts", Marker = "SHIRT-M", Method = MarkerMethod.Anst, Plot = true,
             Priority = 4, Number = 3, Cutfile = "CUT1"
          });
          queue.AddJob(new BatchJob
@@ -95,7 +95,7 @@ namespace Talnonex.AccuMark.Batch.Tests
          BatchJob pants = jobs[0], shirts = jobs[1];
          Assert.Equal(new object[] { "pants", "10051", "PANTS-L", MarkerMethod.Auto, false, true, 1, 12.0, "", BatchStatus.MarkerPending },
             new object[] { pants.BatchTable, pants.Order, pants.Marker, pants.Method, pants.Plot, pants.Cut, pants.Priority, pants.Number, pants.Cutfile, pants.Status });
-         Assert.Equal(new object[] { "shirts", "", "SHIRT-M", MarkerMethod.Med, true, false, 4, 3.0, "CUT1", BatchStatus.Queued },
+         Assert.Equal(new object[] { "shirts", "", "SHIRT-M", MarkerMethod.Lay, true, false, 4, 3.0, "CUT1", BatchStatus.Queued },
             new object[] { shirts.BatchTable, shirts.Order, shirts.Marker, shirts.Method, shirts.Plot, shirts.Cut, shirts.Priority, shirts.Number, shirts.Cutfile, shirts.Status });
       }
 
