@@ -567,11 +567,10 @@ namespace Talnonex.AccuMark.Batch
                     value = value.TrimEnd();
                 }
 
-                if (contents.Length >= 721)
+                if (contents.Length >= 722)
                 {
                     // The version digit sits at offset 721, directly after the 19 reserved bytes
-                    // at 701 to 719 and the separator at 720, so it can be read when the length is
-                    // exactly 722.
+                    // at 701 to 719 and the separator at 720, so the file must hold 722 bytes.
                     value = Encoding.Default.GetString(fileData, 721, 1);
                     value = value.TrimEnd();
 
@@ -579,7 +578,7 @@ namespace Talnonex.AccuMark.Batch
                     table.TableVersion = val16;
 
                     if (table.Method == MarkerMethod.Anst &&
-                        table.TableVersion > 0 && contents.Length >= 1745)
+                        table.TableVersion > 0 && contents.Length >= 1746)
                     {
                         // The AccuNest block fills 722 to 1745; Write puts no separator between it
                         // and the AccuMark block, which starts at 1746.
@@ -588,13 +587,13 @@ namespace Talnonex.AccuMark.Batch
                         table.AccuNestParams = value;
                     }
 
-                    if (contents.Length >= 1745)
+                    if (contents.Length >= 2770)
                     {
                         value = Encoding.Default.GetString(fileData, 1746, 1024);
                         value = value.TrimEnd();
                         table.AccuMarkParams = value;
                     }
-                    if (contents.Length >= 2770)
+                    if (contents.Length >= 3586)
                     {
                         // The 100-character names replace the 20-character ones read earlier, so
                         // long names from newer files survive a round trip.

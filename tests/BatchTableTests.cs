@@ -161,6 +161,29 @@ namespace Talnonex.AccuMark.Batch.Tests
       }
 
       [Fact]
+      public void ASavedTableCutWithinALaterSectionLoadsWithThatSectionAtDefaults()
+      {
+         BatchTable saved = source.Create();
+         saved.Annotation = "DENIM";
+         saved.StorageAreaName = "A LONG STORAGE AREA NAME";
+         File.Delete("cut.bpm");
+         source.Write("cut", saved);
+         byte[] full = File.ReadAllBytes("cut.bpm");
+
+         foreach (int length in new[] { 721, 2000, 3000 })
+         {
+            byte[] data = full;
+            Array.Resize(ref data, length);
+            File.WriteAllBytes("cut.bpm", data);
+
+            BatchTable loaded = source.Read("cut");
+
+            Assert.Equal(new object[] { "DENIM", "A LONG STORAGE AREA NAME", length > 721 ? 4 : 0, length < 2770 },
+               new object[] { loaded.Annotation, loaded.StorageArea.Name, loaded.TableVersion, loaded.AccuMarkParams == null });
+         }
+      }
+
+      [Fact]
       public void AutoTableLoadsBackItsAccuMarkParameters()
       {
          BatchTableFactory factory = new BatchTableFactory(new BatchTableView(), source);
