@@ -17,7 +17,8 @@ namespace Talnonex.AccuMark.Batch
       public BatchTable CreateNewBatchTable()
       {
          // Properties are assigned in the listed order. If the view's Priority, Quantity or
-         // TimeLimit is out of range, the setter throws and no table is returned.
+         // TimeLimit is out of range, the setter throws and no table is returned. The storage
+         // area's device and name, which Write saves, come after those checks.
          return new BatchTable()
          {
             Annotation = m_View.Annotation,
@@ -42,6 +43,8 @@ namespace Talnonex.AccuMark.Batch
             StorageArea = m_View.StorageArea,
             TimeInterval = m_View.TimeInterval,
             TimeLimit = m_View.TimeLimit,
+            Device = m_View.StorageArea.Device,
+            StorageAreaName = m_View.StorageArea.Name,
          };
       }
       /// <summary>

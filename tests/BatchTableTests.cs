@@ -69,6 +69,24 @@ namespace Talnonex.AccuMark.Batch.Tests
       }
 
       [Fact]
+      public void ATableFromTheFormSavesAndLoadsBackWithItsStorageArea()
+      {
+         BatchTableView view = new BatchTableView
+         {
+            Annotation = "DENIM JEANS", Cutter = "P-CUTTER", MarkerPlot = "P-PLOT", Priority = 2, QueueName = "Q1",
+            StorageArea = AccuMark.GetStorageArea("E", "DENIM")
+         };
+         BatchTableFactory factory = new BatchTableFactory(view, source);
+         File.Delete("form.bpm");
+
+         factory.Save("form", factory.CreateNewBatchTable());
+         BatchTable loaded = factory.Load("form");
+
+         Assert.Equal(new object[] { "E", "DENIM", "DENIM JEANS" },
+            new object[] { loaded.StorageArea.Device, loaded.StorageArea.Name, loaded.Annotation });
+      }
+
+      [Fact]
       public void CreateTakesTheExportFolderFromTheRegistryElseCCut()
       {
          using (RegistryKey key = Registry.CurrentUser.CreateSubKey(CutOptionsKey))
