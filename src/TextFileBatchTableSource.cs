@@ -152,7 +152,7 @@ namespace Talnonex.AccuMark.Batch
         private string GetOptionsString(BatchOptions options)
         {
             // Letters come out in a fixed order, A to K with G skipped, so at most ten letters are
-            // produced, which can overflow the 8-byte options field.
+            // produced; Write keeps the first eight, which fill the 8-byte options field.
             string opts = "";
 
             if ((options & BatchOptions.DoNotSubmitPlotDataToPlotter) != 0)
@@ -707,7 +707,7 @@ namespace Talnonex.AccuMark.Batch
             value = "\0";
             WriteToFile(value, outfile);
 
-            value = GetOptionsString(batchTable.Options).PadRight(8, ' ');
+            value = GetOptionsString(batchTable.Options).PadRight(8, ' ').Substring(0, 8);
             WriteToFile(value, outfile);
 
             value = "\0";
@@ -807,7 +807,7 @@ namespace Talnonex.AccuMark.Batch
             value = "\0";
             WriteToFile(value, outfile);
 
-            value = batchTable.MinutesToPack.ToString().PadRight(2, ' ');
+            value = batchTable.MinutesToPack.ToString().PadRight(2, ' ').Substring(0, 2);
             WriteToFile(value, outfile);
 
             value = "\0";

@@ -158,6 +158,21 @@ namespace Talnonex.AccuMark.Batch.Tests
       }
 
       [Fact]
+      public void ATableWithEveryOptionSetKeepsTheFirstEightAndItsLaterFields()
+      {
+         BatchTable saved = source.Create();
+         saved.Options = (BatchOptions)0x3FF;
+         saved.Priority = 6;
+         File.Delete("options.bpm");
+
+         source.Write("options", saved);
+         BatchTable loaded = source.Read("options");
+
+         Assert.Equal(new object[] { (BatchOptions)0xFF, 6, saved.Annotation, saved.ExportFolder },
+            new object[] { loaded.Options, loaded.Priority, loaded.Annotation, loaded.ExportFolder });
+      }
+
+      [Fact]
       public void AShorterOlderFileLoadsWithItsExtraFieldsAtDefaults()
       {
          BatchTable saved = source.Create();
