@@ -81,8 +81,8 @@ namespace Talnonex.AccuMark.Batch
         /// <returns>The native batch job record read from a queue record</returns>
         private BatchJob ReadJob(BinaryReader reader)
         {
-            // Each record is 4 + 512 characters + 4 bytes. ReadChars uses the reader's UTF-8
-            // default, so non-ASCII bytes can consume more than one byte per character.
+            // Each record is 4 + 512 characters + 4 bytes. The reader decodes in the ANSI code page,
+            // one byte per character, as Write encodes.
             QueueRecord record;
 
             record.priority = reader.ReadInt32();
@@ -332,17 +332,16 @@ namespace Talnonex.AccuMark.Batch
         public void Write(IList<BatchJob> jobs)
         {
             string outputFile = Path.Combine(m_QueuePath, m_QueueFile);
-            // Output goes to a side file, engine.que.test, not the live queue that Read and the
-            // watcher use.
-            outputFile += ".test";
+            // The queue's own write is no outside change, so the watcher is held off until it ends.
+            bool watching = m_Watcher.EnableRaisingEvents;
+            m_Watcher.EnableRaisingEvents = false;
 
             try
             {
-                // Every exception is discarded, so the caller cannot tell whether the write
-                // succeeded.
                 using (FileStream outputStream = File.Open(outputFile, FileMode.Create, FileAccess.Write))
                 {
-                    BinaryWriter writer = new BinaryWriter(outputStream);
+                    BinaryWriter writer = new BinaryWriter(outputStream,
+                        Encoding.GetEncoding((int)TextFileBatchTableSource.NativeMethods.GetACP()));
                     WriteHeader(writer, jobs);
                     foreach (BatchJob job in jobs)
                     {
@@ -350,8 +349,10 @@ namespace Talnonex.AccuMark.Batch
                     }
                 }
             }
-            catch (Exception)
+            finally
             {
+                // A failed write is passed on to the caller; watching goes back as it was.
+                m_Watcher.EnableRaisingEvents = watching;
             }
         }
 
@@ -364,7 +365,8 @@ namespace Talnonex.AccuMark.Batch
             {
                 using (FileStream istream = File.Open(queueFile, FileMode.Open, FileAccess.Read))
                 {
-                    BinaryReader reader = new BinaryReader(istream);
+                    BinaryReader reader = new BinaryReader(istream,
+                        Encoding.GetEncoding((int)TextFileBatchTableSource.NativeMethods.GetACP()));
                     QueueHeader header = ReadHeader(reader);
 
                     // A count in the header larger than the real number of records causes an

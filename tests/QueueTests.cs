@@ -68,7 +68,12 @@ namespace Talnonex.AccuMark.Batch.Tests
 
          Assert.Equal(4, queue.Count);
          Assert.Equal(new[] { "D", "B", "A", "C" }, queue.Items.Select(j => j.Marker));
-         Assert.Equal(28 + 4 * 520, new FileInfo(QueueFile + ".test").Length);
+         Assert.Equal(28 + 4 * 520, new FileInfo(QueueFile).Length);
+
+         using (File.Open(QueueFile, FileMode.Open, FileAccess.Read, FileShare.None))
+         {
+            Assert.Throws<IOException>(() => queue.AddJob(new BatchJob { Marker = "E", Priority = 3 }));
+         }
       }
 
       [Fact]
@@ -88,7 +93,6 @@ namespace Talnonex.AccuMark.Batch.Tests
             Cut = true, Priority = 1, Number = 12, Status = BatchStatus.MarkerPending
          });
 
-         File.Copy(QueueFile + ".test", QueueFile, true);
          IList<BatchJob> jobs = source.Read();
 
          Assert.Equal(2, jobs.Count);
@@ -129,6 +133,8 @@ namespace Talnonex.AccuMark.Batch.Tests
          int seen = -1;
          queue.QueueChanged += (s, e) => { seen = queue.Count; changed.Set(); };
 
+         queue.AddJob(new BatchJob { Marker = "OWN", Priority = 3 });
+         Assert.False(changed.WaitOne(1000));
          File.WriteAllBytes(QueueFile, QueueFileOf(Shirt, Pants));
          Assert.True(changed.WaitOne(10000));
          Assert.Equal(2, seen);
