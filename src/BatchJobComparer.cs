@@ -29,9 +29,7 @@ namespace Talnonex.AccuMark.Batch
          // A null argument passes these checks and is handled by the typed overload.
          if (x != null && x.GetType() != typeof(BatchJob)) throw new ArgumentException("x is not a BatchJob object", "x");
          if (y != null && y.GetType() != typeof(BatchJob)) throw new ArgumentException("y is not a BatchJob object", "y");
-         BatchJob j = x as BatchJob;
-         BatchJob k = y as BatchJob;
-         return Compare(j, k);
+         return Compare(x as BatchJob, y as BatchJob);
       } 
 
       #endregion

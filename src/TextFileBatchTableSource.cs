@@ -676,9 +676,6 @@ namespace Talnonex.AccuMark.Batch
             // Get code page
             _nCodePage = (int)NativeMethods.GetACP();
 
-            // Remove the ANSI code page warning.
-            System.Text.Encoding encoding = System.Text.Encoding.GetEncoding(_nCodePage);
-
             // Names containing '#' are written as blanks in every storage-name field.
             if (batchTable.StorageAreaName != null && (!batchTable.StorageAreaName.Contains("#")))
             {
