@@ -360,12 +360,12 @@ namespace Talnonex.AccuMark.Batch
         {
             string queueFile = Path.Combine(m_QueuePath, m_QueueFile);
 
-            IList<BatchJob> rval = new List<BatchJob>();
+            IList<BatchJob> jobs = new List<BatchJob>();
             try
             {
-                using (FileStream istream = File.Open(queueFile, FileMode.Open, FileAccess.Read))
+                using (FileStream inputStream = File.Open(queueFile, FileMode.Open, FileAccess.Read))
                 {
-                    BinaryReader reader = new BinaryReader(istream,
+                    BinaryReader reader = new BinaryReader(inputStream,
                         Encoding.GetEncoding((int)TextFileBatchTableSource.NativeMethods.GetACP()));
                     QueueHeader header = ReadHeader(reader);
 
@@ -376,7 +376,7 @@ namespace Talnonex.AccuMark.Batch
                         BatchJob job = ReadJob(reader);
                         if (job != null)
                         {
-                            rval.Add(job);
+                            jobs.Add(job);
                         }
                     }
                 }
@@ -385,7 +385,7 @@ namespace Talnonex.AccuMark.Batch
             {
             }
 
-            return rval;
+            return jobs;
         }
 
         #endregion
